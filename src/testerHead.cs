@@ -43,7 +43,7 @@ public class testerHead : MonoBehaviour
         if(Input.GetKey("w")){
             if(Input.GetKeyDown(KeyCode.LeftShift)){
                 // A single argument changes only the current value.
-                controller.SetHealth(50);
+                controller.SetHealth(-50);
             }
             else{
                 controller.SetHealth(-0.5f);

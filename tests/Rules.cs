@@ -168,14 +168,22 @@ public class TesterRules
     {
         var host = Run(true, "keys Q", "press LeftShift", "run 1", "keys W", "run 2", "keys", "run 900");
         Assert.True(host.State().Contains("health 94.00/95.00"), host.State());
-        host.Do("keys E");
-        host.Do("press LeftShift");
-        host.Do("run 1");
+        // Shift+W lowers current health by 50, Shift+E raises it by 50.
         host.Do("keys R");
+        host.Do("run 1");
+        host.Do("keys W");
+        host.Do("press LeftShift");
         host.Do("run 1");
         host.Do("keys");
         host.Do("run 900");
-        Assert.True(host.State().Contains("health 95.50/95.50"), host.State());
+        Assert.Equal(95.5f, host.controller.GetHealth_max(), 3);
+        Assert.Equal(44.5f, host.controller.GetHealth(), 1);
+        host.Do("keys E");
+        host.Do("press LeftShift");
+        host.Do("run 1");
+        host.Do("keys");
+        host.Do("run 900");
+        Assert.Equal(94.5f, host.controller.GetHealth(), 1);
     }
 
     [Fact]
