@@ -9,9 +9,10 @@ using Xunit;
 /// <summary>One short test for each job in shared/JOBS.md, through the example's host.</summary>
 public class Jobs
 {
-    internal static Host Run(bool tester, params string[] lines)
+    internal static Host Run(bool tester, params string[] lines) => Do(new Host(tester), lines);
+
+    internal static Host Do(Host host, params string[] lines)
     {
-        var host = new Host(tester);
         foreach (var line in lines)
         {
             host.Do(line);
@@ -48,9 +49,9 @@ public class Jobs
         var set = bar == "health" ? (Func<float, float, bool>)host.controller.SetHealth : host.controller.SetPower;
         var get = bar == "health" ? (Func<float>)host.controller.GetHealth : host.controller.GetPower;
         Assert.True(set(-50, 0));
-        host.Do("run 1");
+        Do(host, "run 1");
         Assert.Equal(100 - 50 / 30f, get(), 3);
-        host.Do("run 600");
+        Do(host, "run 600");
         Assert.True(host.State().Contains(bar + " 50.00/100.00 bars 50.0/102.0"), host.State());
     }
 
@@ -90,8 +91,7 @@ public class Jobs
         var host = Run(false, "stay", "run 30");
         Assert.Equal(31 + 29 / 12f, Position(host.gm1).x, 3);
         Assert.Equal(39.5f - 29 / 12f, Position(host.gm2).x, 3);
-        host.Do("leave");
-        host.Do("run 30");
+        Do(host, "leave", "run 30");
         Assert.Equal(31 + 29 / 12f, Position(host.gm1).x, 3);
     }
 }
