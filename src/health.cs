@@ -20,7 +20,7 @@ public class health : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if(Mathf.Abs(health_num_change) != 0){
+        if(Mathf.Abs(health_num_change) != 0 || health_num_curr > health_num_max){
             // Each frame moves 2*deltaTime of the pending amount into current. With 50 pending at
             // 60 fps, about 1.67 goes in on the first frame.
             health_num_curr += health_num_change * Time.deltaTime*2;

@@ -23,7 +23,7 @@ public class power : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if(Mathf.Abs(power_num_change) != 0){
+        if(Mathf.Abs(power_num_change) != 0 || power_num_curr > power_num_max){
             
             // Eases 2*deltaTime of the pending amount in per frame, so a change settles over about
             // a second or two.

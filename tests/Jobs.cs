@@ -48,11 +48,15 @@ public class Jobs
         var host = Run(true);
         var set = bar == "health" ? (Func<float, float, bool>)host.controller.SetHealth : host.controller.SetPower;
         var get = bar == "health" ? (Func<float>)host.controller.GetHealth : host.controller.GetPower;
+        // Lowering max alone, with nothing pending, trims current at once.
+        Assert.True(set(0, -10));
+        Do(host, "run 1");
+        Assert.True(host.State().Contains(bar + " 90.00/90.00 bars 90.0/92.0"), host.State());
         Assert.True(set(-50, 0));
         Do(host, "run 1");
-        Assert.Equal(100 - 50 / 30f, get(), 3);
+        Assert.Equal(90 - 50 / 30f, get(), 3);
         Do(host, "run 600");
-        Assert.True(host.State().Contains(bar + " 50.00/100.00 bars 50.0/102.0"), host.State());
+        Assert.True(host.State().Contains(bar + " 40.00/90.00 bars 40.0/92.0"), host.State());
     }
 
     [Fact]
