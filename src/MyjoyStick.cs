@@ -10,7 +10,7 @@ public class MyjoyStick : MonoBehaviour
 {
     private float width,height;
     public Vector3 input = new Vector3(0,0,0);
-    bool flag_bool;
+    bool noTouch;
     Transform parent;
     void Start() {
           parent = transform.parent.gameObject.transform;
@@ -22,11 +22,11 @@ public class MyjoyStick : MonoBehaviour
         // frame, so a resized screen is followed.
         width = Screen.width * 0.5f;
         height = Screen.height * 0.6f;
-        flag_bool = true;
-        foreach (Vector2 footerCurrLocation in Return_curr_locations())
+        noTouch = true;
+        foreach (Vector2 location in Return_curr_locations())
         {
-            if(footerCurrLocation.x < width && footerCurrLocation.y < height && footerCurrLocation.x > 0 && footerCurrLocation.y > 0){
-                Vector2 temp = Camera.main.ScreenToWorldPoint(footerCurrLocation);
+            if(location.x < width && location.y < height && location.x > 0 && location.y > 0){
+                Vector2 temp = Camera.main.ScreenToWorldPoint(location);
                 transform.position = temp;
                 temp = temp - (Vector2)parent.position;
                 // Distance is capped at 1.16 world units, times 4, raised to 1.5: a 0.5 offset
@@ -34,17 +34,17 @@ public class MyjoyStick : MonoBehaviour
                 // keyboard strength.
                 input.z = Mathf.Pow(Mathf.Min(1.16f ,temp.magnitude)*2.0f*2.0f,1.5f);
                 temp = temp.normalized;
-                moveTward(temp);
+                moveToward(temp);
                 input.x = temp.x;
                 input.y = temp.y; 
-                flag_bool = false;
+                noTouch = false;
                 // Only the first touch inside the zone steers.
                 break;
             }
         }
         // With no touch in the zone, keys steer instead. Opposite keys cancel, and a diagonal is
         // not normalized (length ≈ 1.41).
-        if(flag_bool){
+        if(noTouch){
             input.x = 0;
             input.y = 0;
             input.z = 0;
@@ -69,7 +69,7 @@ public class MyjoyStick : MonoBehaviour
 
         }
     }
-    void moveTward(in Vector2 touchPosition) {
+    void moveToward(in Vector2 touchPosition) {
         // x and y are swapped, so the angle is measured clockwise from up. It is negated because a
         // positive z rotation turns counterclockwise.
         float angle = Mathf.Atan2(touchPosition.x, touchPosition.y);

@@ -11,9 +11,9 @@ public class button : MonoBehaviour
     /// </summary>
     public bool onClick(){
         Vector2 temp = transform.position ;
-        foreach (Vector2 footerCurrLocation in Return_curr_locations())
+        foreach (Vector2 location in Return_curr_locations())
         {
-            if((footerCurrLocation - temp).magnitude < 1){
+            if((location - temp).magnitude < 1){
                 return true;
             }
         }

@@ -88,7 +88,7 @@ public class controller : MonoBehaviour
         return b2.onClick();
     }
 
-    public void follow_Heaed(Vector3 headLocation){
+    public void follow_Head(Vector3 headLocation){
         float move = 0;
         if(Mathf.Abs(transform.position.x - headLocation.x) > width){
             move = headLocation.x - transform.position.x;

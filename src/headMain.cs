@@ -9,7 +9,7 @@ public class headMain : MonoBehaviour
     int jump;
     float timer;
     ConstantForce2D force_on_head;
-    Collider2D ground;
+    Collider2D headCollider;
     /// <summary>
     /// Touching "ground" gives back the single jump.
     /// </summary>
@@ -35,7 +35,7 @@ public class headMain : MonoBehaviour
     }
     void Start()
     {
-        ground = GetComponent<Collider2D>();
+        headCollider = GetComponent<Collider2D>();
         Application.targetFrameRate = 60;
         controller = api.GetComponent<controller>();
         force_on_head = gameObject.GetComponent<ConstantForce2D>();
@@ -46,11 +46,11 @@ public class headMain : MonoBehaviour
 
     void Update()
     {
-        controller.follow_Heaed(transform.position);
+        controller.follow_Head(transform.position);
         myjoyStick = controller.GetUserInput();
         // On the groundLay layer the full horizontal force applies. In the air it is 10%, while
         // vertical force is 30% in both cases.
-        if(ground.IsTouchingLayers(LayerMask.GetMask("groundLay"))){
+        if(headCollider.IsTouchingLayers(LayerMask.GetMask("groundLay"))){
              // At speed 50, z 10 and 1/60 s per frame, a full push gives about 8.3 horizontally.
              force_on_head.force =  new Vector2(myjoyStick.x * Time.deltaTime * myjoyStick.z * speed, myjoyStick.y * Time.deltaTime * myjoyStick.z * speed*  0.3f);
         }

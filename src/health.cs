@@ -32,10 +32,10 @@ public class health : MonoBehaviour
             update_state(health_num_max,health_num_curr);
         }
     }
-    void update_state(float power_max, float power_curr){
+    void update_state(float health_max, float health_curr){
         // Bar width in pixels equals the value. The background is 2 wider, to frame it.
-        cur_gobj.GetComponent<RectTransform>().sizeDelta = new Vector2(power_curr,19);
-        background_gobj.GetComponent<RectTransform>().sizeDelta = new Vector2(power_max + 2,22);
+        cur_gobj.GetComponent<RectTransform>().sizeDelta = new Vector2(health_curr,19);
+        background_gobj.GetComponent<RectTransform>().sizeDelta = new Vector2(health_max + 2,22);
     }
 
     public bool changeHealth(float changeMaxHealth , float changeCurrHealth){

@@ -20,7 +20,7 @@ public class testerHead : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        controller.follow_Heaed(transform.position);
+        controller.follow_Head(transform.position);
         myjoyStick = controller.GetUserInput();
         // Space.Self means the object's own rotation turns the movement direction.
         transform.Translate( new Vector3(myjoyStick.x , myjoyStick.y,0) * Time.deltaTime*speed* myjoyStick.z, Space.Self);

@@ -16,7 +16,7 @@ public class triger : MonoBehaviour
     /// and stop when it is left.
     /// </summary>
     private void OnTriggerStay2D(Collider2D other) {
-        platform1.moveing();
-        platform2.moveing();
+        platform1.moving();
+        platform2.moving();
     }
 }

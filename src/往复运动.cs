@@ -1,15 +1,15 @@
 using UnityEngine;
 
 /// <summary>
-/// Shuttles on x between start+30 and stop+30, advancing only while moveing() is being called.
+/// Shuttles on x between start+30 and stop+30, advancing only while moving() is being called.
 /// </summary>
 public class 往复运动 : MonoBehaviour
 {
     float t_speed;
     public float start, stop;
     float rest;
-    Collider2D moveforward;
-    Transform t;
+    Collider2D platformCollider;
+    Transform tester;
     int timer;
     // Start is called before the first frame update
     
@@ -25,12 +25,12 @@ public class 往复运动 : MonoBehaviour
         else{
             t_speed = 2;
         }
-        moveforward = GetComponent<Collider2D>();
+        platformCollider = GetComponent<Collider2D>();
 
-        t = GameObject.Find("testerHead").transform;
+        tester = GameObject.Find("testerHead").transform;
         
     }
-    public void moveing(){
+    public void moving(){
         if(transform.position.x > stop + 30){
             t_speed = -1;
             // Snapping just inside the limit keeps the reversal from firing again next call. y is
@@ -49,12 +49,12 @@ public class 往复运动 : MonoBehaviour
         if(rest<0){
             // Touching the Default layer keeps the carry going for 5 calls. This is counted in
             // calls, not seconds.
-            if( moveforward.IsTouchingLayers(LayerMask.GetMask("Default"))){
+            if( platformCollider.IsTouchingLayers(LayerMask.GetMask("Default"))){
                 timer = 5;
             }
             if(timer>0){
                 // Carries the "testerHead" object by the same step the platform takes.
-                t.Translate(t_speed *2.5f* Time.deltaTime,0,0,Space.World);
+                tester.Translate(t_speed *2.5f* Time.deltaTime,0,0,Space.World);
                 timer--;
             }
 
