@@ -13,7 +13,7 @@ public class MyjoyStick : MonoBehaviour
     bool noTouch;
     Transform parent;
     void Start() {
-          parent = transform.parent.gameObject.transform;
+          parent = transform.parent;
     }
 
     void Update()
@@ -73,7 +73,7 @@ public class MyjoyStick : MonoBehaviour
         // x and y are swapped, so the angle is measured clockwise from up. It is negated because a
         // positive z rotation turns counterclockwise.
         float angle = Mathf.Atan2(touchPosition.x, touchPosition.y);
-        parent.transform.localEulerAngles = new Vector3(0, 0, -angle*180 / Mathf.PI);
+        parent.localEulerAngles = new Vector3(0, 0, -angle*180 / Mathf.PI);
 
     }
 
@@ -82,11 +82,10 @@ public class MyjoyStick : MonoBehaviour
     /// </summary>
     IEnumerable<Vector2> Return_curr_locations() {
         for (var i = 0; i < Input.touchCount; i++) {
-            var prev = Input.GetTouch(i);
-            yield return prev.position;
+            yield return Input.GetTouch(i).position;
         }
         if (Input.GetMouseButton(0)) {
-            yield return (Vector2)Input.mousePosition;
+            yield return Input.mousePosition;
         }
     }
 }

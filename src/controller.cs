@@ -19,14 +19,14 @@ public class controller : MonoBehaviour
         Application.targetFrameRate = 60;
         p = GameObject.Find("Canvas").transform.Find("p").GetComponent<power>();
         h = GameObject.Find("Canvas").transform.Find("h").GetComponent<health>();
-        joyStick = GameObject.Find("Canvas").transform.Find("joystick").transform.Find("background").transform.Find("handle").GetComponent<MyjoyStick>();
+        joyStick = GameObject.Find("Canvas").transform.Find("joystick").Find("background").Find("handle").GetComponent<MyjoyStick>();
         b1 = GameObject.Find("Canvas").transform.Find("button1").GetComponent<button>();
         b2 = GameObject.Find("Canvas").transform.Find("button2").GetComponent<button>();
 
          // The dead zone is 20% of the world x of the screen's right edge. The camera only moves
          // while the head is farther than this from it.
          width = Camera.main.ScreenToWorldPoint(new Vector2(Screen.width,0)).x * 0.2f;
-         background = transform.Find("background").transform;
+         background = transform.Find("background");
     }
 
     /// <summary>
