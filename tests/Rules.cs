@@ -1,9 +1,9 @@
 using System;
 using UnityEngine;
 using Xunit;
-using static Jobs;
+using static Features;
 
-/// <summary>The rules and branches the jobs rest on, by part.</summary>
+/// <summary>The rules and branches the features rest on, by part.</summary>
 public class JoystickRules
 {
     [Fact]

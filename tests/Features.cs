@@ -6,8 +6,8 @@ using Xunit;
 // The scripts share the engine stand-in's static state (scene, input, time): one test at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>One short test for each job in shared/JOBS.md, through the example's host.</summary>
-public class Jobs
+/// <summary>One short test for each thing the game does, through the example's host.</summary>
+public class Features
 {
     internal static Host Run(bool tester, params string[] lines) => Do(new Host(tester), lines);
 
